@@ -128,12 +128,18 @@ namespace WelvaVio
         {
             IntPtr buffer = Marshal.StringToHGlobalAnsi(textBox3.Text);
             sbyte* pointer = (sbyte*)buffer;
-            // The returned pointer is read as a null-terminated sbyte string; an empty input still
-            // yields a valid buffer holding only the terminator.
-            textBox1.Text = new string(Module.md5(pointer));
-            // The buffer must stay allocated until the hash call returns; if md5 throws, this line
-            // is skipped and the buffer is not freed.
-            Marshal.FreeHGlobal(buffer);
+            try
+            {
+                // The returned pointer is read as a null-terminated sbyte string; an empty input still
+                // yields a valid buffer holding only the terminator.
+                textBox1.Text = new string(Module.md5(pointer));
+            }
+            finally
+            {
+                // The buffer must stay allocated until the hash call returns, and is freed even if
+                // md5 throws.
+                Marshal.FreeHGlobal(buffer);
+            }
         }
     }
 }
