@@ -17,7 +17,9 @@ int CryptAcquireContextA(unsigned *provider, const char *container, const char *
 
 int CryptCreateHash(unsigned provider, unsigned algid, unsigned key, unsigned flags, unsigned *hash)
 {
-    for (unsigned i = 0; i < MAX_HASHES && algid == CALG_MD5; i++) {
+    if (algid != CALG_MD5)
+        return 0;
+    for (unsigned i = 0; i < MAX_HASHES; i++) {
         if (!hashes[i]) {
             hashes[i] = EVP_MD_CTX_new();
             EVP_DigestInit_ex(hashes[i], EVP_md5(), NULL);
