@@ -18,27 +18,27 @@ internal class Module
     /// </summary>
     [DllImport("advapi32.dll")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int CryptGetHashParam(uint p0, uint p1, byte* p2, uint* p3, uint p4);
+    public static extern unsafe int CryptGetHashParam(uint hHash, uint dwParam, byte* pbData, uint* pdwDataLen, uint dwFlags);
 
     [DllImport("advapi32.dll")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int CryptHashData(uint p0, byte* p1, uint p2, uint p3);
+    public static extern unsafe int CryptHashData(uint hHash, byte* pbData, uint dwDataLen, uint dwFlags);
 
     [DllImport("msvcrt.dll")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe uint strlen(sbyte* p0);
+    public static extern unsafe uint strlen(sbyte* str);
 
     [DllImport("advapi32.dll")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int CryptCreateHash(uint p0, uint p1, uint p2, uint p3, uint* p4);
+    public static extern unsafe int CryptCreateHash(uint hProv, uint Algid, uint hKey, uint dwFlags, uint* phHash);
 
     [DllImport("advapi32.dll")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int CryptAcquireContextA(uint* p0, sbyte* p1, sbyte* p2, uint p3, uint p4);
+    public static extern unsafe int CryptAcquireContextA(uint* phProv, sbyte* szContainer, sbyte* szProvider, uint dwProvType, uint dwFlags);
 
     [DllImport("msvcrt.dll", EntryPoint = "malloc")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void* @new(uint p0);
+    public static extern unsafe void* @new(uint size);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern uint _WinMainCRTStartup();
