@@ -127,12 +127,11 @@ namespace WelvaVio
         private unsafe void button1_Click(object sender, EventArgs e)
         {
             IntPtr buffer = Marshal.StringToHGlobalAnsi(textBox3.Text);
-            sbyte* pointer = (sbyte*)buffer;
             try
             {
                 // The returned pointer is read as a null-terminated sbyte string; an empty input still
                 // yields a valid buffer holding only the terminator.
-                textBox1.Text = new string(Module.md5(pointer));
+                textBox1.Text = new string(Module.md5((sbyte*)buffer));
             }
             finally
             {
